@@ -1,5 +1,4 @@
 using Autodesk.DesignScript.Geometry;
-using DynamoUnits;
 using RevitExtensionsTeltaLia;
 using System;
 using System.Collections.Generic;
