@@ -7,9 +7,12 @@ using System.Linq;
 
 namespace Autodesk.DesignScript.Geometry
 {
-    public abstract class Geometry
+    public abstract class Geometry : IDisposable
     {
         internal abstract IEnumerable<Point> Corners { get; }
+
+        /// <summary>The host's kernel frees its native object here; this stand-in holds none.</summary>
+        public void Dispose() { }
 
         public BoundingBox BoundingBox => new(Corners);
     }

@@ -155,9 +155,17 @@ namespace DynamoCoreExtensionsTeltaLia.SuppsDynCore.Geometry
                     foreach (var loop in face.Loops)
                     {
                         // Joins the loop's edge curves with the stored tolerance; the last
-                        // argument is left false.
-                        var curve = PolyCurve.ByJoinedCurves(loop.CoEdges.Select(x => x.Edge.CurveGeometry).ToArray(),
-                            _joinTolerance, false);
+                        // argument is left false. The edge curves are temporary and disposed once joined.
+                        var edgeCurves = loop.CoEdges.Select(x => x.Edge.CurveGeometry).ToArray();
+                        PolyCurve curve;
+                        try
+                        {
+                            curve = PolyCurve.ByJoinedCurves(edgeCurves, _joinTolerance, false);
+                        }
+                        finally
+                        {
+                            foreach (var edgeCurve in edgeCurves) edgeCurve.Dispose();
+                        }
 
                         if (curve is null) continue;
 
