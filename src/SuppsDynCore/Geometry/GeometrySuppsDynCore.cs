@@ -1,7 +1,3 @@
-using Autodesk.DesignScript.Geometry;
-using DynamoCoreExtensionsTeltaLia;
-using RevitExtensionsTeltaLia;
-
 namespace DynamoCoreExtensionsTeltaLia.SuppsDynCore.Geometry
 {
     public abstract class GeometrySuppsDynCore<T> : BaseSuppsDynCore<T> where T : Autodesk.DesignScript.Geometry.Geometry
